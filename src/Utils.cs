@@ -172,7 +172,7 @@ public class Utils : MonoBehaviour {
 	/// from is null on the first load; otherwise it names the map being left, which is destroyed.
 	/// setNewPos non-null leaves an existing truck where it is.
 	/// </summary>
-	public static void LoadMap(string mapName, string from, bool? setNewPos = null){
+	public static void LoadMap(string mapName, string from = null, bool? setNewPos = null){
 		string message = null;
 		// Time is frozen during loading and set back to 1 near the end.
 		Time.timeScale = 0;
