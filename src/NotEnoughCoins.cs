@@ -5,11 +5,12 @@ public class NotEnoughCoins : MonoBehaviour {
     public GameObject BuyCoinsMenu;
 
 	/// <summary>
-	/// "Cancel" does nothing; "Buy" loads the BuyCoins scene.
+	/// "Cancel" closes the popup; "Buy" loads the BuyCoins scene.
 	/// </summary>
 	void OnClick () {
         if (Button == "Cancel")
         {
+            BuyCoinsMenu.SetActive(false);
         }
         else if (Button == "Buy")
         {

@@ -126,10 +126,10 @@ public class ParkDetect : MonoBehaviour {
                     PlayerPrefs.SetInt("DamageAch", 1);
                 }
 
-                // The incremented job count is never saved, so these limits compare against the
-                // stored count plus one.
+                // The job count is saved, so these achievements stop counting after 10 and 50 jobs.
                 int completedJobs = PlayerPrefs.GetInt("CompletedJobs", 0);
                 completedJobs++;
+                PlayerPrefs.SetInt("CompletedJobs", completedJobs);
                 if (completedJobs <= 10)
                 {
                     SA_Singleton<GooglePlayManager>.instance.IncrementAchievementById("YOUR_10_JOBS_ACHIEVEMENT_ID", 1);
@@ -166,7 +166,7 @@ public class ParkDetect : MonoBehaviour {
             
             try
             {
-                int ads = PlayerPrefs.GetInt("Ads", 1);
+                int ads = PlayerPrefs.GetInt("ads", 1);
                 if (ads == 1)
                 {
                     Utils.ShowAd();
@@ -176,8 +176,8 @@ public class ParkDetect : MonoBehaviour {
             { }
 
            
-            // The park spot is found by the map name plus "ParkSpot".
-            Destroy(GameObject.Find("Map" + PlayerPrefs.GetString("CurrentMap", string.Empty) + "ParkSpot"));
+            // The park spot is the child "ParkSpot" of the current map.
+            Destroy(GameObject.Find("Map" + PlayerPrefs.GetString("CurrentMap", string.Empty) + "/ParkSpot"));
             // Money is scaled by 1000000 before submission; a large balance can overflow the long.
             long money = (long)PlayerPrefs.GetFloat("Money");
             money *= 1000000;

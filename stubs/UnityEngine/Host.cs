@@ -251,7 +251,7 @@ namespace UnityEngine
 			for (Type t = source.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized)
+					if (f.IsDefined(typeof(NonSerializedAttribute), false))
 						continue;
 					object value = f.GetValue(source);
 					Object copy;
