@@ -29,6 +29,31 @@ public abstract class GameTest : IDisposable
 		Program.Frames((int)Math.Round(seconds / Program.Step));
 	}
 
+	/// <summary>Starts the Level scene past the tutorial and runs its first frame.</summary>
+	protected static void Drive()
+	{
+		PlayerPrefs.SetInt("Tut", 1);
+		Application.LoadLevel("Level");
+		Seconds(0.02f);
+	}
+
+	/// <summary>Drives up to a job trailer of the loaded map and hitches it.</summary>
+	protected static void TakeJob(string trailer)
+	{
+		Contact("enter", "Iveco/TrailerConnect", "Map" + PlayerPrefs.GetString("CurrentMap") + "/" + trailer + "/TrailerConnect");
+		Click("trailer");
+	}
+
+	protected static void Contact(string kind, string path, string other)
+	{
+		Program.Contact(kind, Find(path), Find(other));
+	}
+
+	protected static void Click(string button)
+	{
+		Send("Functions/Buttons", "Click", button);
+	}
+
 	protected static GameObject Find(string path)
 	{
 		return Program.Find(path);
