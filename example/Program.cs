@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -46,13 +47,14 @@ public static class Program
 			Console.WriteLine("error: " + e.Message);
 		}
 		Dictionary<string, string> after = Snapshot();
-		if (Application.loadedLevelName != scene)
+		bool loaded = Application.loadedLevelName != scene || line.StartsWith("scene ");
+		if (loaded)
 			Console.WriteLine("scene " + Application.loadedLevelName + " loaded");
 		foreach (KeyValuePair<string, string> item in after)
 		{
 			string old;
 			bool inScene = !item.Key.StartsWith("pref ") && !item.Key.StartsWith("time");
-			if (inScene && Application.loadedLevelName != scene)
+			if (inScene && loaded)
 				continue;
 			if (!before.TryGetValue(item.Key, out old))
 			{
@@ -62,7 +64,7 @@ public static class Program
 			else if (old != item.Value)
 				Console.WriteLine("  ~ " + item.Key + ": " + item.Value);
 		}
-		if (Application.loadedLevelName == scene)
+		if (!loaded)
 			foreach (string gone in before.Keys.Where(k => !after.ContainsKey(k) && (!before.ContainsKey(Parent(k)) || after.ContainsKey(Parent(k)))))
 				Console.WriteLine("  - " + gone);
 		foreach (string error in Host.Errors)
@@ -159,8 +161,11 @@ public static class Program
 	{
 		GameObject obstacle = new GameObject("Obstacle");
 		obstacle.layer = LayerMask.NameToLayer(layer);
-		Host.Frame(Step, () => target.SendMessage("OnCollisionEnter", new Collision(obstacle, new Vector3(0, 0, speed))));
-		UnityEngine.Object.Destroy(obstacle);
+		Host.Frame(Step, () =>
+		{
+			target.SendMessage("OnCollisionEnter", new Collision(obstacle, new Vector3(0, 0, speed)));
+			UnityEngine.Object.Destroy(obstacle);
+		});
 	}
 
 	public static void Frames(int count)
@@ -259,9 +264,30 @@ public static class Program
 		return string.Join(", ", parts);
 	}
 
+	// The public settings a component holds (numbers, flags, names), and those of a settings object it holds.
+	static string Values(object o, string prefix)
+	{
+		string values = string.Empty;
+		foreach (FieldInfo f in o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+		{
+			object v = f.GetValue(o);
+			if (v is string || v is bool || v is Enum || (v != null && v.GetType().IsPrimitive))
+				values += " " + prefix + f.Name + "=" + Convert.ToString(v, Numbers);
+			else if (v != null && f.FieldType.IsDefined(typeof(SerializableAttribute), false) && prefix.Length == 0)
+				values += Values(v, f.Name + ".");
+		}
+		return values;
+	}
+
 	static void Show(Transform t, string indent)
 	{
-		Console.WriteLine(indent + t.name + ": " + Describe(t.gameObject) + ", at " + t.position);
+		Vector3 angles = t.eulerAngles;
+		RectTransform rect = t as RectTransform;
+		Console.WriteLine(indent + t.name + ": " + Describe(t.gameObject) + ", at " + t.position + (angles.sqrMagnitude > 0 ? ", turned " + angles : string.Empty)
+			+ (rect != null ? ", anchored " + rect.anchoredPosition : string.Empty));
+		foreach (Component c in Host.Components(t.gameObject))
+			if (!(c is Transform) && !(c is Graphic) && !(c is Selectable))
+				Console.WriteLine(indent + "  [" + c.GetType().Name + Values(c, string.Empty) + "]");
 		foreach (Transform child in t)
 			Show(child, indent + "  ");
 	}

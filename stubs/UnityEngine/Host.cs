@@ -20,6 +20,8 @@ namespace UnityEngine
 		public static bool QuitRequested { get; internal set; }
 		/// <summary>The scene's root objects, active or not.</summary>
 		public static IEnumerable<GameObject> Roots { get { return roots.ToArray(); } }
+		/// <summary>An object's components, in order.</summary>
+		public static IEnumerable<Component> Components(GameObject go) { return go.components.ToArray(); }
 		/// <summary>The saved PlayerPrefs, by key.</summary>
 		public static IEnumerable<KeyValuePair<string, object>> Prefs { get { return PlayerPrefs.values.ToArray(); } }
 
