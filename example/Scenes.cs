@@ -387,8 +387,7 @@ public static class Scenes
 		Road(map, "Road1", Nav("Paris", "Berlin", false));
 		Road(map, "Road2", Nav("Paris", "Paris", true), Nav("Berlin", "Paris", true));
 		Exit(map, "ToBerlin", 500, "Paris", "Berlin");
-		Box(Place(At(map, "GasStation"), -100, 0, 0), 10, 5, 10, true).gameObject.AddComponent<GasStation>();
-		Box(Place(At(map, "RepairStation"), -100, 0, 100), 10, 5, 10, true).gameObject.AddComponent<GasStation>().isGasStation = false;
+		Stations(map, -100);
 		return map;
 	}
 
@@ -407,7 +406,14 @@ public static class Scenes
 		Jobs(map, "2", -20, Job.Trailers.Tipper, 6000, "Berlin", "Berlin", "B");
 		Road(map, "Road1", Nav("Paris", "Berlin", true), Nav("Berlin", "Paris", false));
 		Exit(map, "ToParis", -510, "Berlin", "Paris");
+		Stations(map, 200);
 		return map;
+	}
+
+	static void Stations(GameObject map, float x)
+	{
+		Box(Place(At(map, "GasStation"), x, 0, 0), 10, 5, 10, true).gameObject.AddComponent<GasStation>();
+		Box(Place(At(map, "RepairStation"), x, 0, 100), 10, 5, 10, true).gameObject.AddComponent<GasStation>().isGasStation = false;
 	}
 
 	static void Start(GameObject map, string name, float x, float z, string from, params string[] to)

@@ -19,9 +19,8 @@ public class GoogleMobileAdBanner
 
 	public int id { get; private set; }
 	public bool ShowOnLoad;
-	public bool IsVisible { get; private set; } = true;
 
-	public void Hide() { IsVisible = false; }
+	public void Hide() { }
 }
 
 public class AndroidAdMobController : SA_Singleton<AndroidAdMobController>

@@ -73,7 +73,7 @@ namespace UnityEngine
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-	public enum KeyCode { None = 0, Escape = 27, Space = 32 }
+	public enum KeyCode { None = 0, Escape = 27 }
 
 	public struct Touch
 	{
@@ -101,16 +101,14 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width = 1920;
 		public static int height = 1080;
 	}
 
 	public static class QualitySettings
 	{
 		public static readonly string[] names = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
-		internal static int level;
 
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { }
 	}
 
 	public static class LayerMask
