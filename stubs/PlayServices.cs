@@ -9,13 +9,11 @@ namespace UnionAssets.FLE
 {
 	public class CEvent
 	{
-		public CEvent(string name, object data)
+		public CEvent(object data)
 		{
-			this.name = name;
 			this.data = data;
 		}
 
-		public string name { get; private set; }
 		public object data { get; private set; }
 	}
 }
@@ -54,7 +52,7 @@ public class SA_Singleton<T> : MonoBehaviour where T : MonoBehaviour, new()
 	{
 		foreach (KeyValuePair<string, Action<UnionAssets.FLE.CEvent>> l in listeners.ToArray())
 			if (l.Key == eventName)
-				l.Value(new UnionAssets.FLE.CEvent(eventName, data));
+				l.Value(new UnionAssets.FLE.CEvent(data));
 	}
 }
 
