@@ -229,7 +229,7 @@ public class InitGame : MonoBehaviour
                 {
                     return;
                 }
-                GameObject.Find("Functions/Buttons").GetComponent<Buttons>().Click("pause");
+                FindObjectOfType<PauseMenuButtons>().OnClick("pause");
             }
         }
     }

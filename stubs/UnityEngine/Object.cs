@@ -64,6 +64,12 @@ namespace UnityEngine
 							found.Add((T)(Object)c);
 			return found.ToArray();
 		}
+
+		public static T FindObjectOfType<T>() where T : Object
+		{
+			T[] found = FindObjectsOfType<T>();
+			return found.Length > 0 ? found[0] : null;
+		}
 	}
 
 	public sealed class GameObject : Object
