@@ -21,10 +21,10 @@ public class UnityAdsC : MonoBehaviour
             {
                 if (result == ShowResult.Finished)
                 {
-                    PlayerPrefs.SetFloat("Money", PlayerPrefs.GetFloat("Money")+10000);
+                    PlayerPrefs.SetFloat("Money", PlayerPrefs.GetFloat("Money", 50000)+10000);
                     // Text is re-read from prefs, so it shows the stored total. N0 gives no
                     // decimals, e.g. 25000 shows "25,000".
-                    GameObject.Find("UI/Header/Balance").GetComponent<Text>().text = "Balance: $" + PlayerPrefs.GetFloat("Money").ToString("N0");
+                    GameObject.Find("UI/Header/Balance").GetComponent<Text>().text = "Balance: $" + PlayerPrefs.GetFloat("Money", 50000).ToString("N0");
                 }
             };
             Advertisement.Show(null, options);
