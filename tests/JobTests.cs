@@ -121,12 +121,11 @@ public class JobTests : GameTest
 		Assert.False(Shown("UI/AdContinue"));
 		Assert.Equal(1, Time.timeScale);
 
-		PlayerPrefs.SetFloat("Money", 25000);
 		Application.LoadLevel("TruckSelect");
 		Seconds(0.02f);
 		Send("UI/Header/WatchAd", "OnClick");
-		Assert.Equal(35000f, PlayerPrefs.GetFloat("Money"));
-		Assert.Equal("Balance: $35,000", TextOf("UI/Header/Balance"));
+		Assert.Equal(60000f, PlayerPrefs.GetFloat("Money"));
+		Assert.Equal("Balance: $60,000", TextOf("UI/Header/Balance"));
 	}
 
 	[Fact]
@@ -473,7 +472,9 @@ public class JobTests : GameTest
 	{
 		Drive();
 		TakeJob("Container");
-		Send("Functions/PauseMenu", "OnClick", "pause");
+		Input.keys.Add(KeyCode.Escape);
+		Seconds(0.06f);
+		Input.keys.Remove(KeyCode.Escape);
 
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Get<AudioSource>("Iveco/ReverseSound").mute);
