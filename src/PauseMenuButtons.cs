@@ -270,8 +270,8 @@ public class PauseMenuButtons : MonoBehaviour {
                 string[] cJob = PlayerPrefs.GetString("CurrentJob", string.Empty).Split('|');
                 string to = cJob[2];
 
-                // The loop ends only when a matching start point is found; if FindStartPoint keeps
-                // returning null or no point fits, it never stops.
+                // The loop ends when a matching start point is found, or when FindStartPoint returns
+                // null because no point fits.
                 while (sPoint == null)
                 {
                   
@@ -290,6 +290,10 @@ public class PauseMenuButtons : MonoBehaviour {
                         // Rejected points are added to trys so FindStartPoint passes over them
                         // next time.
                         trys.Add(newTry.name);
+                    }
+                    else
+                    {
+                        break;
                     }
                 }
             }

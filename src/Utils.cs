@@ -216,8 +216,7 @@ public class Utils : MonoBehaviour {
 			string[] currentJob = PlayerPrefs.GetString("CurrentJob",string.Empty).Split('|');
 			string To = currentJob[2];
 			// Start points are tried nearest first, excluding rejected names, until one serves the
-			// destination. If none does, FindStartPoint returns a fresh empty object that is
-			// retried forever.
+			// destination. If none does, FindStartPoint returns null and start point "1" is used.
 			while(point == null){
 				GameObject startPoint = Utils.FindStartPoint(StartPoints, notin);
 				if(startPoint != null){
@@ -231,6 +230,8 @@ public class Utils : MonoBehaviour {
 					}else{
 						notin.Add(startPoint.name);
 					}
+				}else{
+					break;
 				}
 			}
 		}else{
@@ -369,7 +370,8 @@ public class Utils : MonoBehaviour {
 
 	/// <summary>
 	/// With a saved "x:y:z" LastPosition, returns the nearest child not named in notin (y raised by
-	/// 1; ties go to the later child). Without one, child "1" is returned and notin is ignored.
+	/// 1; ties go to the later child). Without one, child "1" is returned, or when it is in notin the
+	/// first child that is not. Null when every child is in notin.
 	/// </summary>
 	public static GameObject FindStartPoint(GameObject startPoints, List<string> notin){
 		string lastPos = PlayerPrefs.GetString("LastPosition","");
@@ -405,11 +407,17 @@ public class Utils : MonoBehaviour {
 			{
 				return newObj;
 			}else{
-				// Returns a new empty scene object, not null, when every child is excluded.
-				return new GameObject();
+				return null;
 			}
-		}else{
+		}else if(!notin.Contains("1")){
 			return startPoints.transform.FindChild("1").gameObject;
+		}else{
+			foreach(Transform trans in startPoints.transform){
+				if(!notin.Contains(trans.name)){
+					return trans.gameObject;
+				}
+			}
+			return null;
 		}
 	}
 

@@ -103,6 +103,11 @@ public class RuleTests : GameTest
 		Assert.Equal(0.6f, Get<Slider>("UI/Header/GasAndDamage/TrailerHealth").value);
 		Assert.True(Shown("MapParis/Nav/Road1"));
 		Assert.Equal("Deliver trailer to Berlin", TextOf("UI/Message/Text"));
+
+		Application.LoadLevel("Welcome");
+		PlayerPrefs.SetString("LastPosition", string.Empty);
+		Drive();
+		Assert.Equal(new Vector3(100, 0, 0), Find("Container(Current)").transform.position);
 	}
 
 	[Fact]
