@@ -388,6 +388,7 @@ public static class Scenes
 		Road(map, "Road2", Nav("Paris", "Paris", true), Nav("Berlin", "Paris", true));
 		Exit(map, "ToBerlin", 500, "Paris", "Berlin");
 		Stations(map, -100);
+		Box(At(map, "Ground"), 1000, 1, 1000, false).gameObject.layer = LayerMask.NameToLayer("Road");
 		return map;
 	}
 
@@ -407,6 +408,7 @@ public static class Scenes
 		Road(map, "Road1", Nav("Paris", "Berlin", true), Nav("Berlin", "Paris", false));
 		Exit(map, "ToParis", -510, "Berlin", "Paris");
 		Stations(map, 200);
+		Box(At(map, "Ground"), 1000, 1, 1000, false).gameObject.layer = LayerMask.NameToLayer("Road");
 		return map;
 	}
 

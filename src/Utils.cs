@@ -455,14 +455,14 @@ public class Utils : MonoBehaviour {
 				string trailer = currentJob[0];
 				string[] Pos = TrailerPos.Split(':');
 				Vector3 pPos = new Vector3(float.Parse(Pos[0]), float.Parse(Pos[1]), float.Parse(Pos[2]));
-				// Steps the spawn point 3 units along z until a 10-unit sphere is clear, at most
-				// 14 steps, e.g. index 3 gives z+9; after that it spawns at the last spot even if
-				// blocked.
-				int hitColliders = Physics.OverlapSphere(pPos, 10).Length;
+				// Steps the spawn point 3 units along z until a 10-unit sphere is clear of all but the
+				// Road layer under it, at most 14 steps, e.g. index 3 gives z+9; after that it spawns
+				// at the last spot even if blocked.
+				int hitColliders = Physics.OverlapSphere(pPos, 10, ~(1 << LayerMask.NameToLayer("Road"))).Length;
 				int index = 1;
 				while(hitColliders != 0){
 					pPos = new Vector3(float.Parse(Pos[0]), float.Parse(Pos[1]), float.Parse(Pos[2]) + (index*3));
-					hitColliders = Physics.OverlapSphere(pPos, 10).Length;
+					hitColliders = Physics.OverlapSphere(pPos, 10, ~(1 << LayerMask.NameToLayer("Road"))).Length;
 					index++;
 					if(index >= 15){
 						hitColliders = 0;

@@ -53,12 +53,14 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		/// <summary>The active colliders whose bounds reach the sphere.</summary>
-		public static Collider[] OverlapSphere(Vector3 position, float radius)
+		/// <summary>The active colliders on the mask's layers whose bounds reach the sphere.</summary>
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1)
 		{
 			List<Collider> hits = new List<Collider>();
 			foreach (Collider c in Object.FindObjectsOfType<Collider>())
 			{
+				if ((layerMask & (1 << c.gameObject.layer)) == 0)
+					continue;
 				Bounds b = c.bounds;
 				Vector3 nearest = new Vector3(Mathf.Clamp(position.x, b.min.x, b.max.x), Mathf.Clamp(position.y, b.min.y, b.max.y), Mathf.Clamp(position.z, b.min.z, b.max.z));
 				if (Vector3.Distance(nearest, position) <= radius)
