@@ -114,13 +114,14 @@ public class Controls : MonoBehaviour {
 					leftSignals.Add ((GameObject.FindGameObjectWithTag ("Truck").GetComponent<CharacterJoint>().connectedBody as Rigidbody).transform.FindChild ("SignalLeft").gameObject);
 				}
 			}
-			// Clearing blinking ends any running LightBlinking loop when it next wakes, and that
-			// loop then switches its lights off.
+			// Clearing blinking ends a running LightBlinking loop when it next wakes, and that
+			// loop then switches its lights off; starting a new loop stops the old one at once.
 			blinking = false;
 			direction = "left";
 			isSignalLeft = !isSignalLeft;
 			isSignalRight = false;
 			if (isSignalLeft) {
+				StopAllCoroutines ();
 				StartCoroutine (LightBlinking (0.4f));
 			} 
 			// Only one side may blink, so the opposite side is forced off.
@@ -143,6 +144,7 @@ public class Controls : MonoBehaviour {
 			isSignalRight = !isSignalRight;
 			isSignalLeft = false;
 			if (isSignalRight) {
+				StopAllCoroutines ();
 				StartCoroutine (LightBlinking (0.4f));
 			}
 			Signal ("left", false);

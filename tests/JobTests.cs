@@ -301,6 +301,11 @@ public class JobTests : GameTest
 		Assert.Equal("horn", Get<AudioSource>("One shot audio").clip.name);
 		Seconds(0.4f);
 		Assert.False(Shown("Iveco/SignalLeft"));
+		Seconds(0.5f);
+		Send(controls, "Click", "signalRight");
+		Seconds(0.3f);
+		Assert.True(Shown("Iveco/SignalRight"));
+		Assert.False(Shown("Iveco/SignalLeft"));
 		Send(controls, "PressEnd", "break");
 		Assert.False(Shown("Iveco/Lights/Brake"));
 	}

@@ -345,6 +345,11 @@ namespace UnityEngine
 			return new Coroutine();
 		}
 
+		internal static void StopCoroutines(MonoBehaviour owner)
+		{
+			routines.RemoveAll(r => r.owner == owner);
+		}
+
 		static bool Advance(Routine r)
 		{
 			try

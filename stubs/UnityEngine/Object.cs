@@ -251,6 +251,11 @@ namespace UnityEngine
 		{
 			return StartCoroutine((IEnumerator)Host.Method(GetType(), methodName, 0).Invoke(this, null));
 		}
+
+		public void StopAllCoroutines()
+		{
+			Host.StopCoroutines(this);
+		}
 	}
 
 	public class Transform : Component, IEnumerable
