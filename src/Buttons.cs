@@ -294,7 +294,7 @@ public class Buttons : MonoBehaviour {
 			} else if(nvZoom==300) { 
 				nvZoom=400;
 			}
-			GameObject.Find("InGame/NavCam").GetComponent<Camera>().orthographicSize=nvZoom;
+			GameObject.Find("InGame").transform.FindChild("NavCam").GetComponent<Camera>().orthographicSize=nvZoom;
 			PlayerPrefs.SetInt("NavZoom",nvZoom);
 		}
 	
