@@ -43,7 +43,9 @@ public class Play : MonoBehaviour {
 		playScreen.transform.FindChild ("Profile/Name").GetComponent<Text> ().text = GooglePlayManager.instance.player.name;
 		
 		
-		Destroy(playScreen.transform.FindChild("SignIn").gameObject);
+		if (playScreen.transform.FindChild("SignIn") != null) {
+			Destroy(playScreen.transform.FindChild("SignIn").gameObject);
+		}
 		
 		// Show's the player image
 		if (GooglePlayManager.instance.player.icon != null) {

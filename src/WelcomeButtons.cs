@@ -145,13 +145,16 @@ public class WelcomeButtons : MonoBehaviour {
 	void OnConnected() {
 				
 		  // Each unconnected click registers another listener, so this can be called several
-		  // times. Only the first call per request does the work.
+		  // times; each call removes one. Only the first call per request does the work.
+		  GooglePlayConnection.instance.removeEventListener("player_connected", OnConnected);
 		  if (!isDone) {
 
 			var Screen = GameObject.Find("WelcomeScreen/UI/Play");
 
 
-			Destroy(Screen.transform.FindChild("SignIn").gameObject);
+			if (Screen.transform.FindChild("SignIn") != null) {
+				Destroy(Screen.transform.FindChild("SignIn").gameObject);
+			}
 			
 			Screen.transform.FindChild ("Profile/Name").GetComponent<Text> ().text = GooglePlayManager.instance.player.name;
 			// Show's the player image
@@ -229,14 +232,13 @@ public class WelcomeButtons : MonoBehaviour {
 
 	void auth(string act)
 	{
-		// action runs before Signed is saved, so on the first sign-in the signin action still
-		// finds Signed unset.
+		// Signed is saved before action runs, so the first sign-in already opens achievements.
 		Social.localUser.Authenticate((bool success) => {
 			if (success) {
+				PlayerPrefs.SetInt("Signed", 1);
 				if (act != null){
 					action(act);
 				}
-				PlayerPrefs.SetInt("Signed", 1);
 			}
 		});
 	}

@@ -23,7 +23,7 @@ namespace UnionAssets.FLE
 public class SA_Singleton<T> : MonoBehaviour where T : MonoBehaviour, new()
 {
 	static T made;
-	readonly List<KeyValuePair<string, Action<UnionAssets.FLE.CEvent>>> listeners = new List<KeyValuePair<string, Action<UnionAssets.FLE.CEvent>>>();
+	readonly List<KeyValuePair<string, Delegate>> listeners = new List<KeyValuePair<string, Delegate>>();
 
 	public static T instance
 	{
@@ -40,19 +40,36 @@ public class SA_Singleton<T> : MonoBehaviour where T : MonoBehaviour, new()
 
 	public void addEventListener(string eventName, Action listener)
 	{
-		addEventListener(eventName, e => listener());
+		listeners.Add(new KeyValuePair<string, Delegate>(eventName, listener));
 	}
 
 	public void addEventListener(string eventName, Action<UnionAssets.FLE.CEvent> listener)
 	{
-		listeners.Add(new KeyValuePair<string, Action<UnionAssets.FLE.CEvent>>(eventName, listener));
+		listeners.Add(new KeyValuePair<string, Delegate>(eventName, listener));
+	}
+
+	/// <summary>Removes one registration of the listener for that event.</summary>
+	public void removeEventListener(string eventName, Action listener)
+	{
+		listeners.Remove(new KeyValuePair<string, Delegate>(eventName, listener));
+	}
+
+	public void removeEventListener(string eventName, Action<UnionAssets.FLE.CEvent> listener)
+	{
+		listeners.Remove(new KeyValuePair<string, Delegate>(eventName, listener));
 	}
 
 	protected void dispatch(string eventName, object data = null)
 	{
-		foreach (KeyValuePair<string, Action<UnionAssets.FLE.CEvent>> l in listeners.ToArray())
-			if (l.Key == eventName)
-				l.Value(new UnionAssets.FLE.CEvent(data));
+		foreach (KeyValuePair<string, Delegate> l in listeners.ToArray())
+		{
+			if (l.Key != eventName)
+				continue;
+			if (l.Value is Action)
+				((Action)l.Value)();
+			else
+				((Action<UnionAssets.FLE.CEvent>)l.Value)(new UnionAssets.FLE.CEvent(data));
+		}
 	}
 }
 
