@@ -15,6 +15,13 @@ public class AdsInt : MonoBehaviour
         SA_Singleton<AndroidAdMobController>.instance.addEventListener("on_ad_purchase_request", OnInAppRequest);
     }
 
+    void OnDestroy()
+    {
+        SA_Singleton<AndroidAdMobController>.instance.removeEventListener("on_interstitial_ad_loaded", OnInterstisialsLoaded);
+        SA_Singleton<AndroidAdMobController>.instance.removeEventListener("on_interstitial_ad_opened", OnInterstisialsOpen);
+        SA_Singleton<AndroidAdMobController>.instance.removeEventListener("on_ad_purchase_request", OnInAppRequest);
+    }
+
     //in-app event
     void OnInAppRequest(UnionAssets.FLE.CEvent e)
     {
