@@ -254,11 +254,16 @@ public class InitGame : MonoBehaviour
 
     public void SaveGame()
     {
-        // Entries are saved in order. If any lookup throws, the rest are skipped without notice,
-        // so a missing SkyDome also skips position and fuel.
+        // A missing SkyDome skips only the time; position and fuel are saved apart from it.
         try
         {
             PlayerPrefs.SetFloat("Time", GameObject.Find("InGame/SkyDome").GetComponent<TOD_Sky>().Cycle.Hour); //Zamanlar sabitleniyor.
+        }
+        catch
+        {
+        }
+        try
+        {
             // Saved as six colon-separated values: position x, y, z, then rotation angles x, y, z.
             PlayerPrefs.SetString("LastPosition", truck.transform.position.x + ":" + truck.transform.position.y + ":" + truck.transform.position.z + ":" + truck.transform.rotation.eulerAngles.x + ":" + truck.transform.rotation.eulerAngles.y + ":" + truck.transform.rotation.eulerAngles.z);
 
