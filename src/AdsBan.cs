@@ -16,7 +16,7 @@ public class AdsBan : MonoBehaviour
               try
               {
                    int last = PlayerPrefs.GetInt("LastBanner");
-                   GoogleMobileAdBanner OldBanner = AndroidAdMobController.instance.GetBanner(last);
+                   AndroidAdMobController.instance.GetBanner(last);
                    AndroidAdMobController.instance.DestroyBanner(last);
              }
              catch { }

@@ -226,8 +226,6 @@ public class Buttons : MonoBehaviour {
 		else if(Button=="headlight"){
 			Image headLights = GameObject.Find("UI/Header/HeadLight").GetComponent<Image>();
 			GameObject truck=GameObject.FindWithTag("Truck");
-			// This local shadows the cn field and is not used in this branch.
-			int cn=PlayerPrefs.GetInt("Camera");
 			// Cycles three headlight states: low beam (0), high beam (1, light raised), then off,
 			// back to 0.
 			if(light==0){ 

@@ -111,7 +111,7 @@ public class Controls : MonoBehaviour {
 				leftSignals.Clear ();
 				leftSignals.Add(GameObject.FindWithTag ("Truck").transform.FindChild ("SignalLeft").gameObject);
 				if (GameObject.FindGameObjectWithTag ("Truck").GetComponent<CharacterJoint>() != null && GameObject.FindGameObjectWithTag ("Truck").GetComponent<CharacterJoint>().connectedBody.name != "tow_ConnectionPoint") {
-					leftSignals.Add ((GameObject.FindGameObjectWithTag ("Truck").GetComponent<CharacterJoint>().connectedBody as Rigidbody).transform.FindChild ("SignalLeft").gameObject);
+					leftSignals.Add (GameObject.FindGameObjectWithTag ("Truck").GetComponent<CharacterJoint>().connectedBody.transform.FindChild ("SignalLeft").gameObject);
 				}
 			}
 			// Clearing blinking ends a running LightBlinking loop when it next wakes, and that
@@ -136,7 +136,7 @@ public class Controls : MonoBehaviour {
 				rightSignals.Clear ();
 				rightSignals.Add (GameObject.FindWithTag ("Truck").transform.FindChild ("SignalRight").gameObject);
 				if (GameObject.FindGameObjectWithTag ("Truck").GetComponent<CharacterJoint>() != null && GameObject.FindGameObjectWithTag ("Truck").GetComponent<CharacterJoint>().connectedBody.name != "tow_ConnectionPoint") {
-					rightSignals.Add ((GameObject.FindGameObjectWithTag ("Truck").GetComponent<CharacterJoint>().connectedBody as Rigidbody).transform.FindChild ("SignalRight").gameObject);
+					rightSignals.Add (GameObject.FindGameObjectWithTag ("Truck").GetComponent<CharacterJoint>().connectedBody.transform.FindChild ("SignalRight").gameObject);
 				}
 			}
 			blinking = false;

@@ -17,7 +17,7 @@ public class Init : MonoBehaviour {
         }
         AudioListener.volume = PlayerPrefs.GetFloat("Volume", 1);
         string tr = PlayerPrefs.GetString("Truck", "Iveco");
-        truck = (GameObject)Instantiate(Resources.Load("Truck/" + tr), new Vector3(0, 0, 9.85f), Quaternion.Euler(0, 270, 0)); ;
+        truck = (GameObject)Instantiate(Resources.Load("Truck/" + tr), new Vector3(0, 0, 9.85f), Quaternion.Euler(0, 270, 0));
         Destroy(truck.GetComponent<SoundController>());
         Destroy(truck.GetComponent<TruckDamage>());
         Destroy(truck.transform.FindChild("DashBoard").gameObject);

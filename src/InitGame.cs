@@ -169,7 +169,7 @@ public class InitGame : MonoBehaviour
         else //Navigasyon sag ust kösede musterilerin, yakit istasyonlarinin, teyp lerin ustunde gozukuyor.
         {
             // The stored whole-number zoom becomes the orthographic size, 400 by default.
-            GameObject.Find("InGame/NavCam").GetComponent<Camera>().orthographicSize = (float)PlayerPrefs.GetInt("NavZoom", 400); //Zoom amaclandi.
+            GameObject.Find("InGame/NavCam").GetComponent<Camera>().orthographicSize = PlayerPrefs.GetInt("NavZoom", 400); //Zoom amaclandi.
         }
         //This will not show the banner it created, it will hide it.
         if (PlayerPrefs.GetInt("ads", 1) == 1)

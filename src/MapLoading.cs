@@ -4,12 +4,9 @@ using System;
 
 public class MapLoading : MonoBehaviour
 {
-    public MapLoading()
-    {
-    }
     public void ShowLoading(string To, string From)
     {
-        base.StartCoroutine(_ShowLoading(To, From));
+        StartCoroutine(_ShowLoading(To, From));
     }
     public IEnumerator _ShowLoading(string To, string From)
     {

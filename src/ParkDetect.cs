@@ -142,7 +142,7 @@ public class ParkDetect : MonoBehaviour {
 
             GameObject.Find("UI/Park/Completed").gameObject.SetActive(true);
             GameObject.Find("UI/Controls").gameObject.SetActive(false);
-            GameObject.Find("UI/Park/Completed/Window/Content/Text").GetComponent<Text>().text = "Job completed!\n You have earned $" + forGive.ToString("N0") + (cargoDamage != 0 ? "\n$" + cargoDamage.ToString("N0") + " subtracted due to damage" : string.Empty); ;
+            GameObject.Find("UI/Park/Completed/Window/Content/Text").GetComponent<Text>().text = "Job completed!\n You have earned $" + forGive.ToString("N0") + (cargoDamage != 0 ? "\n$" + cargoDamage.ToString("N0") + " subtracted due to damage" : string.Empty);
             PlayerPrefs.SetString("CurrentJob", string.Empty);
             PlayerPrefs.SetFloat("Money", PlayerPrefs.GetFloat("Money", 50000f) + forGive);
             truck.transform.FindChild("DashBoard").gameObject.SetActive(false);

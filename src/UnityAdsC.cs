@@ -4,7 +4,6 @@ using UnityEngine.UI;
 
 public class UnityAdsC : MonoBehaviour
 {
-    static System.Action<ShowResult> vv;
     void Start()
     {
         Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID", false);

@@ -46,7 +46,7 @@ public class Utils : MonoBehaviour {
 		}
 		// Muting every audio source and setting timeScale to 0 freezes the game until the dialog's
 		// buttons restore it.
-		AudioSource[] allAudio = FindObjectsOfType<AudioSource>() as AudioSource[];
+		AudioSource[] allAudio = FindObjectsOfType<AudioSource>();
 		foreach(AudioSource audio in allAudio){
 			audio.mute = true;
 		}
@@ -380,7 +380,6 @@ public class Utils : MonoBehaviour {
 			Vector3 LastPosition = new Vector3(float.Parse(Pos[0]), float.Parse(Pos[1]) + 1, float.Parse(Pos[2]));
 			float? closest = null;
 			Vector3? newTransform = null;
-			Quaternion newRotation = new Quaternion();	
 			GameObject newObj = null;
 			foreach(Transform trans in startPoints.transform){
 				bool Cont = true;
@@ -398,7 +397,6 @@ public class Utils : MonoBehaviour {
 					if((closest != null) && (dist <= closest)){
 						closest = dist;
 						newTransform = trans.position;
-						newRotation = trans.rotation;
 						newObj = trans.gameObject;	
 					}
 				}

@@ -208,7 +208,7 @@ public class WelcomeButtons : MonoBehaviour {
 			// The loop yields one frame per pass. The slider takes progress directly in the range
 			// 0 to 1, so its min and max must stay 0 and 1.
 			yield return operation.isDone;
-			loadingSlider.value = operation.progress; ;
+			loadingSlider.value = operation.progress;
 		}
 	}
 
