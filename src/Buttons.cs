@@ -188,13 +188,13 @@ public class Buttons : MonoBehaviour {
 					string mapName = PlayerPrefs.GetString("CurrentMap");
 					GameObject Map = GameObject.Find("Map"+mapName);
 					if(Map.transform.FindChild("Nav")){
-						string to=mapName;
+						string from=mapName;
 						// Enables each navigation route leading from the current map to the job
 						// destination.
 						foreach(Transform item in Map.transform.FindChild("Nav").transform){
 							RoadNavigation rn=item.gameObject.GetComponent<RoadNavigation>();
 							foreach(RoadNavigation.Nav navs in rn.Navigation){ 
-								if(navs.From==to){ 
+								if(navs.From==from){ 
 									foreach(RoadNavigation.NavTo navTo in navs.To){ 
 										if(navTo.To==trailer.GetComponent<Job>().To){ 
 											item.gameObject.SetActive(true);

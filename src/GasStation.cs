@@ -48,9 +48,9 @@ public class GasStation : MonoBehaviour
             GameObject.Find("UI/BuyGas/Window/Content/Text").GetComponent<Text>().text = "Dou you want to fill gas tank?\n It will cost $" + cost;
         }else{
             GameObject.Find("UI").transform.FindChild("RepairTruck").gameObject.SetActive(true);
-            Slider ft = GameObject.Find("UI/Header/GasAndDamage/Health").GetComponent<Slider>();
+            Slider damageSlider = GameObject.Find("UI/Header/GasAndDamage/Health").GetComponent<Slider>();
             // Health slider value 0.6 gives (1 - 0.6) * 1000 = $400.
-            int cost = (int)((1 - ft.value) * 1000);
+            int cost = (int)((1 - damageSlider.value) * 1000);
             GameObject.Find("UI/RepairTruck/Window/Content/Text").GetComponent<Text>().text = "Dou you want to repair truck?\n It will cost $" + cost;
         }
         // Hides driving controls and dashboard while the menu is open.

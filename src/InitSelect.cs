@@ -51,11 +51,11 @@ public class InitSelect : MonoBehaviour {
 		SelectedTruck = PlayerPrefs.GetString("Truck", "Renault");
 		
 		int i = 0;
-		foreach(Truck UT in Trucks)
+		foreach(Truck truck in Trucks)
 		{
 			// The driving, physics, damage and sound components are stripped so the copy is a
 			// static display model.
-			GameObject trckPrefab = Instantiate(Resources.Load("Truck/"+UT.Name), new Vector3(0,1.09f,0), Quaternion.Euler(0,0,0)) as GameObject;
+			GameObject trckPrefab = Instantiate(Resources.Load("Truck/"+truck.Name), new Vector3(0,1.09f,0), Quaternion.Euler(0,0,0)) as GameObject;
 			Destroy(trckPrefab.GetComponent<Arcader>());
 			Destroy(trckPrefab.GetComponent<TruckDamage>());
 			Destroy(trckPrefab.GetComponent<CharacterJoint>());
@@ -75,20 +75,20 @@ public class InitSelect : MonoBehaviour {
 			wheels.position = new Vector3(wheels.position.x,wheels.position.y - 0.1f,wheels.position.z);
 			// Ownership is stored as the text "true" or "false" under "Buy"+Name, and a missing
 			// key counts as not owned. bool.Parse throws on any other stored text.
-			bool iisBought = bool.Parse(PlayerPrefs.GetString("Buy"+UT.Name, "false"));
+			bool isBought = bool.Parse(PlayerPrefs.GetString("Buy"+truck.Name, "false"));
 			// Only the selected truck stays active. ChangeTruck reactivates the others one at a
 			// time.
-			if(UT.Name != SelectedTruck)
+			if(truck.Name != SelectedTruck)
 				trckPrefab.SetActive(false);
 			else
 			{
-				if(!iisBought)
+				if(!isBought)
 				{
 					GameObject buyPanel = GameObject.Find("UI").transform.FindChild("Buy").gameObject;
 					buyPanel.SetActive(true);
 					selectBuy.interactable = false;
-					buyPanel.transform.FindChild("Info").GetComponent<Text>().text = "HP : " + UT.Hp.ToString() + " , Gears : " + UT.Gears.ToString();
-					buyPanel.transform.FindChild("Price/Text").GetComponent<Text>().text = "$ " + UT.Price.ToString("N0");
+					buyPanel.transform.FindChild("Info").GetComponent<Text>().text = "HP : " + truck.Hp.ToString() + " , Gears : " + truck.Gears.ToString();
+					buyPanel.transform.FindChild("Price/Text").GetComponent<Text>().text = "$ " + truck.Price.ToString("N0");
 				}
 				
 				// This is set only on a name match. If the saved truck is not in Trucks,
@@ -99,7 +99,7 @@ public class InitSelect : MonoBehaviour {
 			i++;
 			// ChangeTruck finds models by "Trucks/"+Name, so each copy takes its truck's name and
 			// this object must be named "Trucks".
-			trckPrefab.name = UT.Name;
+			trckPrefab.name = truck.Name;
 			trckPrefab.transform.parent = transform;
 		}
 		
@@ -174,8 +174,8 @@ public class InitSelect : MonoBehaviour {
 		{
 			SetShadow(crnt);
 			
-			bool iisBought = bool.Parse(PlayerPrefs.GetString("Buy"+SelectedTruck, "false"));
-			if(iisBought)
+			bool isBought = bool.Parse(PlayerPrefs.GetString("Buy"+SelectedTruck, "false"));
+			if(isBought)
 			{
 				GameObject.Find("UI").transform.FindChild("Buy").gameObject.SetActive(false);
 				selectBuy.interactable = true;
@@ -183,12 +183,12 @@ public class InitSelect : MonoBehaviour {
 			else
 			{
 				GameObject buyPanel = GameObject.Find("UI").transform.FindChild("Buy").gameObject;
-				foreach(Truck UT in GameObject.Find("Trucks").GetComponent<InitSelect>().Trucks)
+				foreach(Truck truck in GameObject.Find("Trucks").GetComponent<InitSelect>().Trucks)
 				{
-					if(UT.Name == SelectedTruck)
+					if(truck.Name == SelectedTruck)
 					{
-						buyPanel.transform.FindChild("Info").GetComponent<Text>().text = "HP : " + UT.Hp.ToString() + " , Gears : " + UT.Gears.ToString();
-						buyPanel.transform.FindChild("Price/Text").GetComponent<Text>().text = "$ " + UT.Price.ToString("N0");
+						buyPanel.transform.FindChild("Info").GetComponent<Text>().text = "HP : " + truck.Hp.ToString() + " , Gears : " + truck.Gears.ToString();
+						buyPanel.transform.FindChild("Price/Text").GetComponent<Text>().text = "$ " + truck.Price.ToString("N0");
 						buyPanel.SetActive(true);
 						break;
 					}

@@ -116,7 +116,7 @@ public class ParkDetect : MonoBehaviour {
                 cargoDamage = value / 2 * (1 - TrailerHealth);
            
             // The payout is the job value minus cargo damage; for example 10000 - 1000 = 9000.
-            float forGive = (value - cargoDamage);
+            float earned = (value - cargoDamage);
             // Success Achs
             if (PlayerPrefs.GetFloat("IsPlayConnected", 0) == 1)
             {
@@ -142,9 +142,9 @@ public class ParkDetect : MonoBehaviour {
 
             GameObject.Find("UI/Park/Completed").gameObject.SetActive(true);
             GameObject.Find("UI/Controls").gameObject.SetActive(false);
-            GameObject.Find("UI/Park/Completed/Window/Content/Text").GetComponent<Text>().text = "Job completed!\n You have earned $" + forGive.ToString("N0") + (cargoDamage != 0 ? "\n$" + cargoDamage.ToString("N0") + " subtracted due to damage" : string.Empty);
+            GameObject.Find("UI/Park/Completed/Window/Content/Text").GetComponent<Text>().text = "Job completed!\n You have earned $" + earned.ToString("N0") + (cargoDamage != 0 ? "\n$" + cargoDamage.ToString("N0") + " subtracted due to damage" : string.Empty);
             PlayerPrefs.SetString("CurrentJob", string.Empty);
-            PlayerPrefs.SetFloat("Money", PlayerPrefs.GetFloat("Money", 50000f) + forGive);
+            PlayerPrefs.SetFloat("Money", PlayerPrefs.GetFloat("Money", 50000f) + earned);
             truck.transform.FindChild("DashBoard").gameObject.SetActive(false);
             GameObject trailer = truck.transform.Find("TrailerConnect").GetComponent<TrailerConnect>().trailer;
             // Trailer health is reset to full for the next job.

@@ -89,9 +89,9 @@ public class PauseMenuButtons : MonoBehaviour {
                 // Cancelling always costs half the job value, whatever the damage.
                 job.FindChild("Cancel/Text").GetComponent<Text>().text ="Cancel Job (Will Cost $" + (jobValue/2).ToString("N0") + ")";
 
-                string from = cJob[2];
-                string to = cJob[4];
-                GameObject.Find("Map/Canvas/" + from +"/pin1").gameObject.SetActive(true);
+                string to = cJob[2];
+                string from = cJob[4];
+                GameObject.Find("Map/Canvas/" + to +"/pin1").gameObject.SetActive(true);
                 GameObject.Find("Map/Paths/" + to).gameObject.SetActive(true);
                 GameObject.Find("Map/Paths/" + from).gameObject.SetActive(true);
 
@@ -253,7 +253,7 @@ public class PauseMenuButtons : MonoBehaviour {
         {
                 // if there is not any additional start point, put rescue truck to the start location of route 1, otherwise choice from free start points
 
-            GameObject other = GameObject.Find("Map" + PlayerPrefs.GetString("CurrentMap")).transform.FindChild("Points/StartPoints").gameObject;
+            GameObject startPoints = GameObject.Find("Map" + PlayerPrefs.GetString("CurrentMap")).transform.FindChild("Points/StartPoints").gameObject;
             // These stay at the zero defaults unless a start point is found or route "1" is used.
             Vector3 position = new Vector3();
             Quaternion rot = new Quaternion();
@@ -275,7 +275,7 @@ public class PauseMenuButtons : MonoBehaviour {
                 while (sPoint == null)
                 {
                   
-                    GameObject newTry = Utils.FindStartPoint(other, trys);
+                    GameObject newTry = Utils.FindStartPoint(startPoints, trys);
                     if (newTry != null)
                     {
                         StartPoint spoint = newTry.gameObject.GetComponent<StartPoint>();
@@ -298,7 +298,7 @@ public class PauseMenuButtons : MonoBehaviour {
                 }
             }
             else { 
-                GameObject newTry = Utils.FindStartPoint(other, new List<string>()); 
+                GameObject newTry = Utils.FindStartPoint(startPoints, new List<string>()); 
                 if (newTry != null)
                 {
                     position = newTry.transform.position;
@@ -310,7 +310,7 @@ public class PauseMenuButtons : MonoBehaviour {
             // When no free point is found, the start point named "1" is used.
             if (!isFree)
             {
-                Transform route = other.transform.FindChild("1");
+                Transform route = startPoints.transform.FindChild("1");
                 position = route.position;
                 rot = route.rotation;
             }

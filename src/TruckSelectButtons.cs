@@ -13,13 +13,13 @@ public class TruckSelectButtons : MonoBehaviour {
 	{
 		if(button == "select")
 		{
-			string UT = GameObject.Find("Trucks").GetComponent<InitSelect>().SelectedTruck;
-			bool iisBought = bool.Parse(PlayerPrefs.GetString("Buy"+UT, "false"));
+			string truck = GameObject.Find("Trucks").GetComponent<InitSelect>().SelectedTruck;
+			bool isBought = bool.Parse(PlayerPrefs.GetString("Buy"+truck, "false"));
 			// Only owned trucks can be driven. The saved "Truck" pref is what InitSelect opens on
 			// next time.
-			if(iisBought)
+			if(isBought)
 			{
-				PlayerPrefs.SetString("Truck",UT);
+				PlayerPrefs.SetString("Truck",truck);
 				GameObject.Find("UI").transform.FindChild("Loading").gameObject.SetActive(true);
 				loadingSlider = GameObject.Find("UI/Loading/Slider").GetComponent<Slider>();
 				StartCoroutine (loadAsync ("Level"));
@@ -30,10 +30,10 @@ public class TruckSelectButtons : MonoBehaviour {
 			string tName = GameObject.Find("Trucks").GetComponent<InitSelect>().SelectedTruck;
 			float money = PlayerPrefs.GetFloat("Money", 50000);
 			float prc = 0;
-			foreach(InitSelect.Truck UT in GameObject.Find("Trucks").GetComponent<InitSelect>().Trucks)
+			foreach(InitSelect.Truck truck in GameObject.Find("Trucks").GetComponent<InitSelect>().Trucks)
 			{
-				if(UT.Name == tName)
-					prc = UT.Price;
+				if(truck.Name == tName)
+					prc = truck.Price;
 			}
 			// A balance of 50000 and a price of 30000 saves 20000 and marks the truck owned.
 			if(money >= prc)
@@ -57,10 +57,10 @@ public class TruckSelectButtons : MonoBehaviour {
 					)
 					{
 						bool allTrucksBought = true;
-						foreach(InitSelect.Truck UT in GameObject.Find("Trucks").GetComponent<InitSelect>().Trucks)
+						foreach(InitSelect.Truck truck in GameObject.Find("Trucks").GetComponent<InitSelect>().Trucks)
 						{
 							// Only a missing key or the text "false" counts as not bought.
-							if(PlayerPrefs.GetString("Buy"+UT.Name, "false") == "false")
+							if(PlayerPrefs.GetString("Buy"+truck.Name, "false") == "false")
 							{
 								allTrucksBought = false;
 							}

@@ -149,18 +149,18 @@ public class WelcomeButtons : MonoBehaviour {
 		  GooglePlayConnection.instance.removeEventListener("player_connected", OnConnected);
 		  if (!isDone) {
 
-			var Screen = GameObject.Find("WelcomeScreen/UI/Play");
+			var playScreen = GameObject.Find("WelcomeScreen/UI/Play");
 
 
-			if (Screen.transform.FindChild("SignIn") != null) {
-				Destroy(Screen.transform.FindChild("SignIn").gameObject);
+			if (playScreen.transform.FindChild("SignIn") != null) {
+				Destroy(playScreen.transform.FindChild("SignIn").gameObject);
 			}
 			
-			Screen.transform.FindChild ("Profile/Name").GetComponent<Text> ().text = GooglePlayManager.instance.player.name;
+			playScreen.transform.FindChild ("Profile/Name").GetComponent<Text> ().text = GooglePlayManager.instance.player.name;
 			// Show's the player image
 			if (GooglePlayManager.instance.player.icon != null) {
 											
-				Screen.transform.FindChild("Profile/Mask/Avatar").GetComponent<RawImage>().texture = GooglePlayManager.instance.player.icon;
+				playScreen.transform.FindChild("Profile/Mask/Avatar").GetComponent<RawImage>().texture = GooglePlayManager.instance.player.icon;
 			}
 			
 			PlayerPrefs.SetFloat ("IsPlayConnected", 1);
@@ -185,9 +185,9 @@ public class WelcomeButtons : MonoBehaviour {
 			try {
 				if (GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED && GooglePlayManager.instance.player.icon != null) {
 
-					var Screen = GameObject.Find("WelcomeScreen/UI/Play");
+					var playScreen = GameObject.Find("WelcomeScreen/UI/Play");
 
-					Screen.transform.FindChild("Profile/Mask/Avatar").GetComponent<RawImage>().texture = GooglePlayManager.instance.player.icon;					
+					playScreen.transform.FindChild("Profile/Mask/Avatar").GetComponent<RawImage>().texture = GooglePlayManager.instance.player.icon;					
 
 
 					
